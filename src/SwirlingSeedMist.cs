@@ -53,8 +53,7 @@ namespace YggdrasilSeeds
             if (now - lastUpdateTime < UpdateInterval)
                 return;
             lastUpdateTime = now;
-            float t = now * 2.2f;
-            UpdateSwirlTexture(t);
+            UpdateSwirlTexture(now * 2.2f);
         }
 
         private static void UpdateSwirlTexture(float t)
@@ -62,10 +61,10 @@ namespace YggdrasilSeeds
             for (int y = 0; y < 32; y++)
             {
                 // Dividing by 31 maps the edge pixels to exactly 0 and 1.
-                float yNorm = (float)y / 31.0f;
+                float yNorm = y / 31.0f;
                 for (int x = 0; x < 32; x++)
                 {
-                    float xNorm = (float)x / 31.0f;
+                    float xNorm = x / 31.0f;
                     
                     // Two caustic arc clusters, one centred on each horizontal half
                     float dx1 = xNorm - 0.25f;
@@ -73,8 +72,7 @@ namespace YggdrasilSeeds
                     // Measures from the nearer cluster centre. At xNorm 0.5 the tie goes to dx2.
                     // For example, x=8 gives xNorm≈0.258 and dx≈0.069.
                     float dx = (Mathf.Abs(dx1) < Mathf.Abs(dx2)) ? (dx1 * 8.5f) : (dx2 * 8.5f);
-                    float centerY = 0.5f;
-                    float dy = (yNorm - centerY) * 2.8f;
+                    float dy = (yNorm - 0.5f) * 2.8f;
                     
                     float angle = Mathf.Atan2(dy, dx);
                     float dist = Mathf.Sqrt(dx * dx + dy * dy);
