@@ -87,19 +87,19 @@ namespace YggdrasilSeeds
                     float s = swirl1 * 0.65f + swirl2 * 0.35f;
                     
                     // gold core, amber transition zone (dist 0.22-0.38), teal caustics beyond
-                    Color heart = Color.Lerp(DeepTeal, BrightTeal, s);
+                    Color tealCaustic = Color.Lerp(DeepTeal, BrightTeal, s);
                     // Since s runs 0 to 1, the band edges move by up to ±0.09, which makes the
                     // gold/teal boundary ripple.
                     float distCaustic = dist + (s - 0.5f) * 0.18f;
                     Color finalCol;
-                    // Both sides give WarmAmber at 0.22, and the second lerp reaches heart at
+                    // Both sides give WarmAmber at 0.22, and the second lerp reaches tealCaustic at
                     // 0.38, so the bands have no seams.
                     if (distCaustic < 0.22f)
                         finalCol = Color.Lerp(GoldHeart, WarmAmber, distCaustic / 0.22f);
                     else if (distCaustic < 0.38f)
-                        finalCol = Color.Lerp(WarmAmber, heart, (distCaustic - 0.22f) / 0.16f);
+                        finalCol = Color.Lerp(WarmAmber, tealCaustic, (distCaustic - 0.22f) / 0.16f);
                     else
-                        finalCol = heart;
+                        finalCol = tealCaustic;
                     pixelBuffer[y * 32 + x] = finalCol;
                 }
             }
